@@ -1,0 +1,10 @@
+using UnityEngine;
+
+namespace AnimationOrTween {
+	public enum Direction
+	{
+		Reverse = -1,
+		Toggle,
+		Forward
+	}
+}

@@ -1,0 +1,12 @@
+namespace GoogleMobileAds.Api
+{
+    /// <summary>
+    /// Represents a user's gender.
+    /// </summary>
+    public enum Gender
+    {
+        Unknown,
+        Male,
+        Female
+    }
+}
