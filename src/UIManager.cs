@@ -91,6 +91,12 @@ public class UIManager : MonoBehaviour
 				} 
 		}
 
+		//通知オブジェクトで受け取った内容をコンソールで表示
+		private void SendRankingCallback (string message)
+		{
+			UnityEngine.Debug.Log (message);
+		}
+
 		void Update(){
 
 				txtHomerun.text = game.homerun.ToString ();
