@@ -22,7 +22,7 @@ namespace UnityEngine
 		}
 
 		public static string persistentDataPath {
-			get { return Path.Combine (Environment.GetFolderPath (Environment.SpecialFolder.LocalApplicationData), "BattingGame"); }
+			get { return Path.Combine (Environment.GetFolderPath (Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.DoNotVerify), "BattingGame"); }
 		}
 
 		// フレームの終わりに読み込む
