@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections;
 
 public class GameOverManager : MonoBehaviour
 {
@@ -66,18 +67,26 @@ public class GameOverManager : MonoBehaviour
 				string dialogText = string.Empty;
 				string imgPath = string.Empty;
 				string openUrl = string.Empty;
-				// The capture is written under persistentDataPath on mobile; it may not be
-				// finished when Share runs in the same frame.
+				// The capture is written under persistentDataPath at the end of the frame; the old
+				// one is removed first, and the share waits for the new file.
+				imgPath = Application.persistentDataPath + "/image.png";
+				System.IO.File.Delete (imgPath);
 				Application.CaptureScreenshot ("image.png");
 					
-				imgPath = Application.persistentDataPath + "/image.png";
 
 				// Shares the saved best score read from PlayerPrefs, 0 if none is stored.
 				dialogText = TWTSTRING + PlayerPrefs.GetInt (SAVE_DATA_NAME, 0) + TWTSTRING2;
 				openUrl = TWTURL;
 
-				SocialConnector.Share (dialogText, openUrl, imgPath);
+				StartCoroutine (Share (dialogText, openUrl, imgPath));
 
+		}
+
+		IEnumerator Share (string dialogText, string openUrl, string imgPath)
+		{
+				while (!System.IO.File.Exists (imgPath))
+						yield return null;
+				SocialConnector.Share (dialogText, openUrl, imgPath);
 		}
 	
 

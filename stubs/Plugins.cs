@@ -1,6 +1,7 @@
 // Stand-ins for the remaining plug-ins: NGUI's UILabel (holds its text and color), the EMTransition screen
 // transition and the SocialConnector share sheet (each prints a line when used).
 using System;
+using System.IO;
 using UnityEngine;
 
 public class UILabel : MonoBehaviour
@@ -16,5 +17,5 @@ public class EMTransition : MonoBehaviour
 
 public static class SocialConnector
 {
-	public static void Share (string text, string url, string textureUrl) => Console.WriteLine ("share: " + text + " " + url + " " + textureUrl);
+	public static void Share (string text, string url, string textureUrl) => Console.WriteLine ("share: " + text + " " + url + " " + (File.Exists (textureUrl) ? textureUrl : "no image"));
 }

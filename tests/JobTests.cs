@@ -241,9 +241,10 @@ public class JobTests
 		var game = ToGame (best: 4);
 		game.miss = 2;
 		Play ("wait 5");
-		var share = Play ("click GameOverWindow SelectShare");
-		Assert.Contains ("screenshot ", share);
-		Assert.Contains ("share: // HomerunCenter // My Best : 4 #HomerunCenter  https://play.google.com/store/apps/details?id=com.example.homeruncenter ", share);
+		// シェアは書かれたばかりの画を待つ。二度目は一度目の画を使わない
+		var image = Path.Combine (Application.persistentDataPath, "image.png");
+		for (int i = 0; i < 2; i++)
+			Assert.Contains ("screenshot " + image + "\nshare: // HomerunCenter // My Best : 4 #HomerunCenter  https://play.google.com/store/apps/details?id=com.example.homeruncenter " + image + "\n", Play ("click GameOverWindow SelectShare", "wait 0.0167"));
 		Assert.Contains ("ranking sent: homeruncenter_homerun 4\nhomeruncenter_homerun Success\nranking shown", Play ("click GameOverWindow SelectRanking"));
 		Assert.Contains ("scene Game", Play ("click GameOverWindow SelectRetry"));
 	}

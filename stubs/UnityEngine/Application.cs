@@ -21,8 +21,9 @@ namespace UnityEngine
 			get { return (Environment.GetEnvironmentVariable ("LANG") ?? "").StartsWith ("ko") ? SystemLanguage.Korean : SystemLanguage.English; }
 		}
 
+		// エンジンと同じく、なければ作る
 		public static string persistentDataPath {
-			get { return Path.Combine (Environment.GetFolderPath (Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.DoNotVerify), "BattingGame"); }
+			get { return Directory.CreateDirectory (Path.Combine (Environment.GetFolderPath (Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.DoNotVerify), "BattingGame")).FullName; }
 		}
 
 		// フレームの終わりに読み込む
@@ -37,7 +38,8 @@ namespace UnityEngine
 
 		public static void OpenURL (string url) => Console.WriteLine ("open URL " + url);
 
-		public static void CaptureScreenshot (string filename) => Console.WriteLine ("screenshot " + Path.Combine (persistentDataPath, filename));
+		// フレームの終わりに書く
+		public static void CaptureScreenshot (string filename) => Engine.screenshot = Path.Combine (persistentDataPath, filename);
 	}
 
 	// 一行に key=value
@@ -59,7 +61,6 @@ namespace UnityEngine
 
 		public static void Save ()
 		{
-			Directory.CreateDirectory (Application.persistentDataPath);
 			File.WriteAllLines (FilePath, Prefs.Select (p => p.Key + "=" + p.Value));
 		}
 

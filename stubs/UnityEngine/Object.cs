@@ -169,6 +169,8 @@ namespace UnityEngine
 			if (Engine.Call (this, Engine.Method (this, methodName), null) is IEnumerator routine)
 				Engine.Run (this, routine);
 		}
+
+		public void StartCoroutine (IEnumerator routine) => Engine.Run (this, routine);
 	}
 
 	public class Transform : Component
