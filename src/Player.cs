@@ -106,8 +106,8 @@ public class Player : MonoBehaviour
 		}
 
 		/// <summary>
-		/// The bat collider stays on for only 0.05 seconds. Starting another swing within that time
-		/// reassigns activeCollider, so the earlier one may stay enabled.
+		/// The bat collider stays on for only 0.05 seconds; a swing started within that time is
+		/// put out with the earlier one.
 		/// </summary>
 		public void AppearUpCollider ()
 		{	
@@ -133,6 +133,6 @@ public class Player : MonoBehaviour
 
 		private void DisappearCollider ()
 		{
-				activeCollider.enabled = false;
+				upCollider.enabled = middleCollider.enabled = downCollider.enabled = false;
 		}
 }
