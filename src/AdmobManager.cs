@@ -29,10 +29,14 @@ public class AdmobManager : MonoBehaviour
 
 		/// <summary>
 		/// Builds and loads both interstitials; called again after either closes, since a shown
-		/// interstitial is not reused.
+		/// interstitial is not reused. The old ones are destroyed first.
 		/// </summary>
 		private void MakeInterstatial ()
 		{
+				if (interstitial != null) {
+						interstitial.Destroy ();
+						interstitialExit.Destroy ();
+				}
 				interstitial = new InterstitialAd (INTERSTATIAL_ANDROID);
 				interstitial.AdClosed += HandleInterstitialClosed;
 				AdRequest request = new AdRequest.Builder ().Build ();

@@ -51,6 +51,8 @@ namespace GoogleMobileAds.Api
 
 		public bool IsLoaded () => loaded;
 
+		public void Destroy () => loaded = false;
+
 		public void Show ()
 		{
 			Console.WriteLine ("interstitial ad shown: " + adUnitId);
