@@ -39,9 +39,7 @@ public class TitleManager : MonoBehaviour
 
 		
 				//admobバナー広告
-				string adUnitId = string.Empty;
-				adUnitId = BANNAR_ANDROID;
-				BannerView bannerView = new BannerView (adUnitId, AdSize.Banner, AdPosition.Bottom);
+				BannerView bannerView = new BannerView (BANNAR_ANDROID, AdSize.Banner, AdPosition.Bottom);
 				AdRequest request = new AdRequest.Builder ()
 						.Build ();
 				bannerView.LoadAd (request);
@@ -110,10 +108,7 @@ public class TitleManager : MonoBehaviour
 		public void SelectOtherApp ()
 		{
 				SoundManager.Instance.PlaySE (SoundManager.ENUM_SE.BUTTON,0.7f);
-				string url = string.Empty;
-				
-				url = URL_ANDROID;
-				Application.OpenURL (url);
+				Application.OpenURL (URL_ANDROID);
 		}
 
 		IEnumerator GoToGame ()
