@@ -64,21 +64,17 @@ public class GameOverManager : MonoBehaviour
 		public void SelectShare ()
 		{
 				SoundManager.Instance.PlaySE (SoundManager.ENUM_SE.BUTTON, 0.7f);
-				string dialogText = string.Empty;
-				string imgPath = string.Empty;
-				string openUrl = string.Empty;
 				// The capture is written under persistentDataPath at the end of the frame; the old
 				// one is removed first, and the share waits for the new file.
-				imgPath = Application.persistentDataPath + "/image.png";
+				string imgPath = Application.persistentDataPath + "/image.png";
 				System.IO.File.Delete (imgPath);
 				Application.CaptureScreenshot ("image.png");
 					
 
 				// Shares the saved best score read from PlayerPrefs, 0 if none is stored.
-				dialogText = TWTSTRING + PlayerPrefs.GetInt (SAVE_DATA_NAME, 0) + TWTSTRING2;
-				openUrl = TWTURL;
+				string dialogText = TWTSTRING + PlayerPrefs.GetInt (SAVE_DATA_NAME, 0) + TWTSTRING2;
 
-				StartCoroutine (Share (dialogText, openUrl, imgPath));
+				StartCoroutine (Share (dialogText, TWTURL, imgPath));
 
 		}
 
