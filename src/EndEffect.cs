@@ -13,7 +13,7 @@ public class EndEffect : MonoBehaviour
 		}
 
 		/// <summary>
-		/// Plays the whistle sound; no caller appears in these files.
+		/// Plays the whistle sound; the end effect's animation calls it.
 		/// </summary>
 		public void PlayWhisle ()
 		{
