@@ -66,7 +66,7 @@ public class BallManager : MonoBehaviour
 		private GameController game;
 
 		// ホームラン判定
-		private float[] POSI_HONERUN = {1.7f,1.4f};
+		private float[] POSI_HOMERUN = {1.7f,1.4f};
 
 		// ヒットの判定
 		private float[] POSI_HIT = {1.7f, 0.1f};
@@ -322,8 +322,8 @@ public class BallManager : MonoBehaviour
 
 				Hashtable parametor = new Hashtable ();
 		
-				parametor.Add ("x", POSI_HONERUN [0]);
-				parametor.Add ("y", POSI_HONERUN [1]);
+				parametor.Add ("x", POSI_HOMERUN [0]);
+				parametor.Add ("y", POSI_HOMERUN [1]);
 				parametor.Add ("time", 1f);
 				parametor.Add ("oncompletetarget", gameObject);
 				parametor.Add ("oncomplete", "DestroyBall");
